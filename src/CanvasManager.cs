@@ -266,12 +266,14 @@ public class CanvasManager : MonoBehaviour
         int index = logintypeandurl.IndexOf(",");
         int logintype = int.Parse(logintypeandurl.Substring(0,index));
         httpManager.theURL = logintypeandurl.Substring(index + 1);
+        httpManager.logintype = logintype;
         // Only type 0 sets isvisitor; any other type leaves the previous value, so a later
         // non-zero callback does not clear it.
         if (logintype == 0)
         {
             isvisitor = true;
         }
+        JudgeLoginType();
     }
 
 
@@ -960,6 +962,7 @@ public class CanvasManager : MonoBehaviour
     public void GetLianXiaoReward()
     {
         gameManager.rewardtype = 8;
+        YFAPI.ADV.YFAdvMgr.Instance.ShowExpressRewardAd();
     }
     /// <summary>
     /// 关闭气泡奖励界面
@@ -975,6 +978,7 @@ public class CanvasManager : MonoBehaviour
     public void GetBubbleReward()
     {
         gameManager.rewardtype = 1;
+        YFAPI.ADV.YFAdvMgr.Instance.ShowExpressRewardAd();
     }
     /// <summary>
     /// 气泡界面获得奖励

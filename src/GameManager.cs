@@ -46,6 +46,7 @@ public class GameManager : MonoBehaviour
         httpManager = GameObject.FindGameObjectWithTag("GameManager").GetComponent<HttpManager>();
         // The level persists between sessions and is saved again when each level ends.
         level = PlayerPrefs.GetInt("level", level);
+        YFAPI.ADV.YFAdvMgr.Instance.RewardVideoComplete += AD;
     }
 
     void Update()
@@ -54,7 +55,13 @@ public class GameManager : MonoBehaviour
     }
     public void AD()
     {
-
+        // A reward video credits the reward its button set; one shown at a level's end has none.
+        if (rewardtype == 0)
+        {
+            return;
+        }
+        httpManager.AddBdorderListtwo(rewardtype);
+        rewardtype = 0;
     }
     public void GameStart()
     {
@@ -132,6 +139,7 @@ public class GameManager : MonoBehaviour
         // The running sum never stays above 24. A tap that overshoots is undone and not recorded.
         // On exactly 24 the recorded tiles are cleared and the sum resets.
         lianxiao++;
+        soundManager.Audio_Click();
         result += nub;//加进去结果就增加这个数
         Debug.Log("序号" + order.ToString() + "加" + nub.ToString() + "结果" + result.ToString());
         if (result < 24)
@@ -208,6 +216,7 @@ public class GameManager : MonoBehaviour
     public void ClearBlock()
     {
         score_add = 0;
+        soundManager.Audio_Clean();
         int item = 0;//用于累加分数，加的分有顺序差异
         for (int i = 0; i < 100; i++)
         {

@@ -119,7 +119,7 @@ public class RedpaperManager : MonoBehaviour
         // Each ad-backed activity writes its own rewardtype before showing the ad; 2 is sign-in, 3
         // turntable, 4 tap, 5 through, 6 daily task, 7 achievement task.
         gameManager.rewardtype = 2;
-        UnitySingleton<ELBERA.ADV.ElroVo>.Instance.ShowExpressRewardAd();
+        YFAPI.ADV.YFAdvMgr.Instance.ShowExpressRewardAd();
     }
 
     public void SignReward()
@@ -149,7 +149,7 @@ public class RedpaperManager : MonoBehaviour
     public void TurntableType()
     {
         gameManager.rewardtype = 3;
-        UnitySingleton<ELBERA.ADV.ElroVo>.Instance.ShowExpressRewardAd();
+        YFAPI.ADV.YFAdvMgr.Instance.ShowExpressRewardAd();
     }
 
     public void TurntableReward()
@@ -209,7 +209,7 @@ public class RedpaperManager : MonoBehaviour
     public void ClickType()
     {
         gameManager.rewardtype = 4;
-        UnitySingleton<ELBERA.ADV.ElroVo>.Instance.ShowExpressRewardAd();
+        YFAPI.ADV.YFAdvMgr.Instance.ShowExpressRewardAd();
     }
 
     public void ClickReward()
@@ -248,7 +248,7 @@ public class RedpaperManager : MonoBehaviour
     public void ThroughType()
     {
         gameManager.rewardtype = 5;
-        UnitySingleton<ELBERA.ADV.ElroVo>.Instance.ShowExpressRewardAd();
+        YFAPI.ADV.YFAdvMgr.Instance.ShowExpressRewardAd();
     }
 
     public void ThroughReward()

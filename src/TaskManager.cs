@@ -66,7 +66,7 @@ public class TaskManager : MonoBehaviour
         {
             httpManager.tasknub = nub;
             gameManager.rewardtype = 6;
-            UnitySingleton<ELBERA.ADV.ElroVo>.Instance.ShowExpressRewardAd();
+            YFAPI.ADV.YFAdvMgr.Instance.ShowExpressRewardAd();
         }
         else if (!dailytaskreach[nub] && !dailytaskreceive[nub])
         {
@@ -85,7 +85,7 @@ public class TaskManager : MonoBehaviour
         {
             httpManager.tasknub = nub;
             gameManager.rewardtype = 7;
-            UnitySingleton<ELBERA.ADV.ElroVo>.Instance.ShowExpressRewardAd();
+            YFAPI.ADV.YFAdvMgr.Instance.ShowExpressRewardAd();
         }
         else if (!successtaskreach[nub] && !successtaskreceive[nub])
         {

@@ -16,11 +16,15 @@ public class WithdrawalRecordMgr : MonoBehaviour
     }
 
     /// <summary>
-    /// Each call instantiates new rows without removing earlier ones, so repeated calls append
-    /// duplicates.
+    /// Clears the rows drawn before, then draws one row per record.
     /// </summary>
     public void  StartUpdateRecord()
     {
+        foreach (Transform row in recordparent.transform)
+        {
+            Destroy(row.gameObject);
+        }
+        recordparent.transform.DetachChildren();
         // recordnub must not exceed the length of addtime or withdrawalprice.
         for (int i = 0; i< httpManager.recordnub; i++)
         {
