@@ -65,21 +65,26 @@ public abstract class Session : IDisposable
     protected static string TipsText => Canvas.tipsbox.activeSelf ? Canvas.tipsbox.transform.GetChild(1).GetComponent<Text>().text : null;
     protected static string Text(Transform t, int child) => t.GetChild(child).GetComponent<Text>().text;
 
-    /// <summary>Indices of count tiles on the board that add up to 24.</summary>
-    protected static string[] TilesMaking24(int count)
+    /// <summary>The tiles on the board, (index, value) in index order.</summary>
+    protected static List<(int index, int value)> Tiles() => Object.FindObjectsOfType(typeof(ButtonEvent)).Cast<Component>()
+        .Select(b => (int.Parse(Text(b.transform, 0)), int.Parse(Text(b.transform, 24)))).ToList();
+
+    /// <summary>count tiles that add up to 24, in index order.</summary>
+    protected static (int index, int value)[] TilesMaking24(int count)
     {
-        var tiles = Object.FindObjectsOfType(typeof(ButtonEvent)).Cast<Component>()
-            .Select(b => (index: Text(b.transform, 0), value: int.Parse(Text(b.transform, 24)))).ToList();
-        string[] Find(int from, int left, int need)
+        var tiles = Tiles();
+        (int, int)[] Find(int from, int left, int need)
         {
-            if (need == 0) return left == 0 ? new string[0] : null;
+            if (need == 0) return left == 0 ? new (int, int)[0] : null;
             for (int i = from; i < tiles.Count; i++)
-                if (tiles[i].value <= left && Find(i + 1, left - tiles[i].value, need - 1) is string[] rest)
-                    return rest.Prepend("tile " + tiles[i].index).ToArray();
+                if (tiles[i].value <= left && Find(i + 1, left - tiles[i].value, need - 1) is (int, int)[] rest)
+                    return rest.Prepend(tiles[i]).ToArray();
             return null;
         }
         return Find(0, 24, count);
     }
+
+    protected static void Tap(params (int index, int value)[] tiles) => Do(tiles.Select(t => "tile " + t.index).ToArray());
 
     public void Dispose()
     {
