@@ -175,7 +175,8 @@ public static class Program
             switch (words[0])
             {
                 case "tile":
-                    Tap(Object.FindObjectsOfType(typeof(ButtonEvent)).Cast<Component>().First(b => b.transform.GetChild(0).GetComponent<Text>().text == words[1]));
+                    Tap(Object.FindObjectsOfType(typeof(ButtonEvent)).Cast<Component>().FirstOrDefault(b => b.transform.GetChild(0).GetComponent<Text>().text == words[1])
+                        ?? throw new ArgumentException("no tile " + words[1]));
                     break;
                 case "task":
                     var tasks = Manager.GetComponent<TaskManager>();
