@@ -138,6 +138,10 @@ public class HttpManager : MonoBehaviour
     {
         Post("AddBdorderListtwo", answer =>
         {
+            if (type == 5)
+            {
+                surredgk -= 1;//通关红包少一个
+            }
             canvasManager.UpdateUserData();
             soundManager.Audio_Reward();
             switch (type)
@@ -155,8 +159,6 @@ public class HttpManager : MonoBehaviour
                     canvasManager.TipsBox(string.Format("+{0}红包券", redtips));
                     break;
                 case 5:
-                    surredgk -= 1;
-                    canvasManager.UpdateUserData();
                     canvasManager.CloseGameOver();
                     break;
                 case 6:

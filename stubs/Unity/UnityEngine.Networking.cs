@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
         public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
-        public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
     }
 }
 
@@ -27,7 +26,6 @@ namespace UnityEngine.Networking
         WWWForm form;
         public Result result { get; private set; }
         public string error { get; private set; }
-        public long responseCode { get; private set; }
         public DownloadHandler downloadHandler { get; } = new DownloadHandler();
 
         public static UnityWebRequest Post(string uri, WWWForm form) => new UnityWebRequest { url = uri, form = form };
@@ -40,10 +38,9 @@ namespace UnityEngine.Networking
             {
                 using (HttpResponseMessage answer = await client.PostAsync(url, new FormUrlEncodedContent(form.fields)))
                 {
-                    responseCode = (long)answer.StatusCode;
                     downloadHandler.text = await answer.Content.ReadAsStringAsync();
                     result = answer.IsSuccessStatusCode ? Result.Success : Result.ProtocolError;
-                    if (result != Result.Success) error = "HTTP/1.1 " + responseCode;
+                    if (result != Result.Success) error = "HTTP/1.1 " + (int)answer.StatusCode;
                 }
             }
             catch (Exception e)
@@ -65,7 +62,6 @@ namespace UnityEngine.Networking
     {
         readonly Task sending;
         internal UnityWebRequestAsyncOperation(Task sending) => this.sending = sending;
-        public bool isDone => sending.IsCompleted;
         internal override void Finish() => sending.Wait();
     }
 }
