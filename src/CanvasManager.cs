@@ -510,8 +510,7 @@ public class CanvasManager : MonoBehaviour
         redpapertext_wallet.text = redpaper.ToString() + "券";
         moneytext.text = money.ToString() + "元";
         addredpapertext.gameObject.SetActive(true);//通关显示增加元数
-        // Shows the coupon count added with the yuan unit; it is not converted by the 10000 rate.
-        addredpapertext.text ="+" + addredpaper.ToString() + "元";
+        addredpapertext.text ="+" + (addredpaper / 10000f).ToString() + "元";
         // Each call starts its own one-second hide, so a close earlier call can hide the text of a
         // later one early.
         StartCoroutine(AddRedPaper());
@@ -651,9 +650,9 @@ public class CanvasManager : MonoBehaviour
             if (withdrawalmoney != 0f)
             {
                 Debug.Log(httpManager.totalredtips * 0.0001 + ":::" + withdrawalmoney);
-                // The balance must be strictly greater than the amount, so a balance of exactly
-                // 0.3 yuan cannot withdraw 0.3.
-                if ((httpManager.totalredtips * 0.0001) > withdrawalmoney)
+                // Compared as float, like withdrawalmoney, so a balance of exactly 0.3 yuan can
+                // withdraw 0.3.
+                if ((float)(httpManager.totalredtips * 0.0001) >= withdrawalmoney)
                 {
                     httpManager.Tixian(withdrawalmoney);
                 }

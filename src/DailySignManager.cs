@@ -17,6 +17,7 @@ public class DailySignManager : MonoBehaviour
     public void UpdateSign()
     {
         // Marks the first signcount days as signed; signcount above the array length throws.
+        havesign = httpManager.signcount;
         for (int i = 0; i < httpManager.signcount; i++)
         {
             dailysign[i].transform.GetChild(1).gameObject.SetActive(true);

@@ -292,88 +292,33 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Two-pointer walk over the ascending array, with zeros skipped from the front. total
-    /// accumulates values from both ends. An overshoot drops the back value and moves back down.
-    /// Reaching sum reopens play; otherwise GameOver runs.
+    /// One walk over the array, with zeros skipped, marks in reach every total up to sum that some
+    /// of the values seen so far add up to. Reaching sum reopens play; otherwise GameOver runs.
     /// </summary>
     public void CheckUp(int[] sortarray, int size, int sum)//排序后的数组，数组长度，24
     {
         //注意sortarray有数为0
-
-        int front = 0;//前指针
-        int back = size - 1;//后指针
-        int temfront = -1;//用来标记相加过的前指针的值
-        int temback = -1;//用来标记相加过的后指针的值
-        int total = 0;
-        bool bigerror = false;
-        int whilecount = 0;//测试用while循环计数器
-        // If every slot is 0, front walks up to back and the level ends with no search.
-        while (front < back)
+        bool[] reach = new bool[sum + 1];//reach[total]：前面有几个数的和为total
+        reach[0] = true;
+        for (int front = 0; front < size; front++)
         {
-            whilecount++;
             if (sortarray[front] == 0)//为0就往后找
             {
-                front++;
+                continue;
             }
-            else if (sortarray[back] == 0)//为0的貌似都在前面上面的排序，好像不会进这个if
+            for (int total = sum; total >= sortarray[front]; total--)
             {
-                back--;
+                reach[total] = reach[total] || reach[total - sortarray[front]];
             }
-            else//前后指针所在的数不为0才能进来
+            if (reach[sum])
             {
-                if (front != temfront && back != temback)//前后指针的数都与上一次的不一样才相加
-                {
-                    total = total + sortarray[front] + sortarray[back];
-                    Debug.Log("和" + total.ToString() + "前" + front.ToString() + ":::" + sortarray[front].ToString() + "后" + back.ToString() + ":::" + sortarray[back].ToString());
-                    temfront = front;
-                    temback = back;
-                }
-                else if (front != temfront && back == temback)//只有前面的数与上一次不一样，那么只加前面
-                {
-                    total = total + sortarray[front];
-                    Debug.Log("和" + total.ToString() + "前" + front.ToString() + ":::" + sortarray[front].ToString());
-                    temfront = front;
-                }
-                else if (front == temfront && back != temback)//只后面的数与上一次不一样，那么只加后面
-                {
-                    total = total + sortarray[back];
-                    Debug.Log("和" + total.ToString() + "后" + back.ToString() + ":::" + sortarray[back].ToString());
-                    temback = back;
-                }
-
-                if (total == sum)
-                {
-                    bigerror = true;
-                    Debug.Log(whilecount.ToString() + "还有组合");
-                    canvasManager.CloseShelter();//关闭遮罩
-                                                 //继续游戏判断
-                    return;
-                }
-                else if (total < sum)
-                {
-                    bigerror = false;
-                    front++;
-                    Debug.Log(whilecount.ToString() + "不够");
-                }
-                else if (total > sum)
-                {
-                    bigerror = false;
-                    total = total - sortarray[back];
-                    back--;
-                    Debug.Log(whilecount.ToString() + "超了");
-                }
+                Debug.Log(front.ToString() + "还有组合");
+                canvasManager.CloseShelter();//关闭遮罩
+                                             //继续游戏判断
+                return;
             }
         }
-
-        // The loop ends only when front reaches back, so this holds whenever no 24 was found.
-        if (front == back)//如果双指针相遇，going结束
-        {
-            if (bigerror == false)
-            {
-                GameOver();
-            }
-        }
-
+        GameOver();//没有组合，going结束
     }
 
     /// <summary>

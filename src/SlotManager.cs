@@ -225,9 +225,8 @@ public class SlotManager : MonoBehaviour
                 // per spin.
                 isStart = false;
                 slottime = 6f;
-                // Reel 3 is stepped only once here, so after that step it can still match the
-                // other reel.
-                if (slot3.GetChild(1).name == slot1.GetChild(1).name || slot3.GetChild(1).name == slot2.GetChild(1).name)
+                // Reel 3 is stepped until it matches neither other reel.
+                while (slot3.GetChild(1).name == slot1.GetChild(1).name || slot3.GetChild(1).name == slot2.GetChild(1).name)
                 {
                     Debug.Log("重复3");
                     slot3.GetChild(0).SetAsLastSibling();

@@ -48,12 +48,12 @@ public class BoardTests : Session
     {
         Launch();
         int[] left = new int[100];
-        left[97] = 4; left[98] = 9; left[99] = 20;
+        left[96] = 1; left[97] = 5; left[98] = 12; left[99] = 12;
         Canvas.OpenShelter();
         Game.CheckUp(left, 100, 24);
         Assert.False(Canvas.canvas_shelter.activeSelf);
         Assert.DoesNotContain("游戏结束__________________________", Log);
-        left[99] = 7;
+        left[99] = 13;
         Game.CheckUp(left, 100, 24);
         Assert.Contains("游戏结束__________________________", Log);
     }
