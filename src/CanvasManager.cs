@@ -93,8 +93,8 @@ public class CanvasManager : MonoBehaviour
     private int istheone;
     public bool cantonext;
     public bool ison;
-    private int thisispone;
-    private int thisisuone;
+    private int privacyagreed;
+    private int useragreementagreed;
 
     /// <summary>
     /// 红包个数文本
@@ -851,7 +851,7 @@ public class CanvasManager : MonoBehaviour
     {
         // Until the policy has been closed once, opening it clears cantonext, so it has to be
         // agreed again before the panel will close.
-        if (thisispone== 0)
+        if (privacyagreed == 0)
         {
             cantonext = false;
         }
@@ -865,7 +865,7 @@ public class CanvasManager : MonoBehaviour
         if (cantonext)
         {
             // Records that the policy was agreed, so later openings no longer clear cantonext.
-            thisispone = 1;
+            privacyagreed = 1;
             canvas_privacy.SetActive(false);
         }
         else
@@ -879,7 +879,7 @@ public class CanvasManager : MonoBehaviour
     /// </summary>
     public void ToUserAgreement()
     {
-        if (thisisuone == 0)
+        if (useragreementagreed == 0)
         {
             cantonext = false;
         }
@@ -893,7 +893,7 @@ public class CanvasManager : MonoBehaviour
     {
         if (cantonext)
         {
-            thisisuone = 1;
+            useragreementagreed = 1;
             canvas_useragreement.SetActive(false);
         }
         else

@@ -377,8 +377,8 @@ public class GameManager : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
 
         //随机展示广告
-        int GameCount = UnityEngine.Random.Range(1, 4);
-        switch(GameCount)
+        int adtype = UnityEngine.Random.Range(1, 4);
+        switch(adtype)
         {   
             case 1:
                 YFAPI.ADV.YFAdvMgr.Instance.ShowExpressBannerAd();

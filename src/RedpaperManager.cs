@@ -218,8 +218,8 @@ public class RedpaperManager : MonoBehaviour
         redpaper += Random.Range(10, 21);
         // One value in ten (0 of 0..9) adds a 50-100 bonus, so a tap gives 10-20, or 60-120 with
         // the bonus.
-        int chance2 = Random.Range(0, 10);
-        if (chance2 == 0)
+        int chance = Random.Range(0, 10);
+        if (chance == 0)
         {
             redpaper += Random.Range(50, 101);
         }
