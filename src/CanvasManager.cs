@@ -563,14 +563,14 @@ public class CanvasManager : MonoBehaviour
         canvas_game.SetActive(true);
     }
     /// <summary>
-    /// 调起棚屋
+    /// 打开遮罩
     /// </summary>
     public void OpenShelter()
     {
         canvas_shelter.SetActive(true);
     }
     /// <summary>
-    /// 关闭棚屋
+    /// 关闭遮罩
     /// </summary>
     public void CloseShelter()
     {
@@ -949,7 +949,6 @@ public class CanvasManager : MonoBehaviour
     public void ToBubble()
     {
         canvas_bubble.SetActive(true);
-        int a = Random.Range(1, 10);
     }
     /// <summary>
     /// 进入连消界面
@@ -990,10 +989,9 @@ public class CanvasManager : MonoBehaviour
         // Splits the reward into digit sprites, e.g. 37 turns on child 7 of single and child 3 of
         // ten. Rewards of 100 or more need more than ten children under ten, or GetChild throws.
         singledigit = reward % 10;
-        tendigit = (reward / 10) ;
+        tendigit = reward / 10;
         single.transform.GetChild(singledigit).gameObject.SetActive(true);
         ten.transform.GetChild(tendigit).gameObject.SetActive(true);
-        int a = Random.Range(1, 10);
     }
 
     /// <summary>
@@ -1005,7 +1003,7 @@ public class CanvasManager : MonoBehaviour
         canvas_bubble.SetActive(false);
         canvas_bubblereward.SetActive(true);
         singledigit = reward % 10;
-        tendigit = (reward / 10) ;
+        tendigit = reward / 10;
         single.transform.GetChild(singledigit).gameObject.SetActive(true);
         ten.transform.GetChild(tendigit).gameObject.SetActive(true);
     }

@@ -318,7 +318,7 @@ public class GameManager : MonoBehaviour
                 return;
             }
         }
-        GameOver();//没有组合，going结束
+        GameOver();//没有组合，游戏结束
     }
 
     /// <summary>

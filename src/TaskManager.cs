@@ -105,7 +105,7 @@ public class TaskManager : MonoBehaviour
         {
             // A total of 0 gives a division by zero in float, which yields NaN or infinity rather
             // than throwing.
-            dailytask[i].transform.GetChild(2).GetChild(0).GetComponent<Image>().fillAmount = (float)httpManager.taskfinish_daily[i] / (float)httpManager.tasktotal_daily[i];
+            dailytask[i].transform.GetChild(2).GetChild(0).GetComponent<Image>().fillAmount = (float)httpManager.taskfinish_daily[i] / httpManager.tasktotal_daily[i];
             dailytask[i].transform.GetChild(2).GetChild(1).GetComponent<Text>().text = httpManager.taskfinish_daily[i].ToString() + "/" + httpManager.tasktotal_daily[i].ToString();
             dailytask[i].transform.GetChild(1).GetComponent<Text>().text = httpManager.tasktitle_daily[i];
             // State 1 is in progress, 2 is ready to claim, 3 is claimed; any other value leaves
@@ -143,7 +143,7 @@ public class TaskManager : MonoBehaviour
     {
         for (int i = 0; i < 6; i++)
         {
-            successtask[i].transform.GetChild(2).GetChild(0).GetComponent<Image>().fillAmount = (float)httpManager.taskfinish_achieve[i] / (float)httpManager.tasktotal_achieve[i];
+            successtask[i].transform.GetChild(2).GetChild(0).GetComponent<Image>().fillAmount = (float)httpManager.taskfinish_achieve[i] / httpManager.tasktotal_achieve[i];
             successtask[i].transform.GetChild(2).GetChild(1).GetComponent<Text>().text = httpManager.taskfinish_achieve[i].ToString() + "/" + httpManager.tasktotal_achieve[i].ToString();
             successtask[i].transform.GetChild(1).GetComponent<Text>().text = httpManager.tasktitle_achieve[i];
             if (httpManager.taskisfinish_achieve[i] == 1)

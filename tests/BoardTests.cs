@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The board, the level's end, and the jobs that need the scene alone.</summary>
+/// <summary>The board, the level's end, and the screens that need only the scene.</summary>
 public class BoardTests : Session
 {
     [Fact]

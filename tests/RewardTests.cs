@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Rewards credited after a watched reward video, each shown as its button's job wants.</summary>
+/// <summary>Rewards credited after a watched reward video, each shown the way its button expects.</summary>
 public class RewardTests : Session
 {
     [Fact]
